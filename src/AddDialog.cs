@@ -91,7 +91,7 @@ namespace WindowsApplication1
 
 
             sitename.Focus();
-            authtype.SelectedIndex = 0;
+            if (authtype.SelectedIndex < 0) authtype.SelectedIndex = 0;
 
             passwd.TextChanged  += new EventHandler(passwd_TextChanged);
             cryptoPasswd.TextChanged  += new EventHandler(cryptoPasswd_TextChanged);
