@@ -187,13 +187,22 @@ namespace WindowsApplication1
             return (dlg);
         }
 
-        private void sitemodify_Click(object sender, EventArgs e)
+        private string[] getSelectedIarec()
         {
             string[] iare = Webdav.GetIarec(sitelist.Text);
             if (iare == null)
             {
                 Console.Beep(300, 100);
                 sitelist.Focus();
+            }
+            return (iare);
+        }
+
+        private void sitemodify_Click(object sender, EventArgs e)
+        {
+            string[] iare = getSelectedIarec();
+            if (iare == null)
+            {
                 return;
             }
             AddDialog dlg = makeEditDialog(iare);
@@ -208,11 +217,9 @@ namespace WindowsApplication1
 
         private void connect_Click(object sender, EventArgs e)
         {
-            string[] iare = Webdav.GetIarec(sitelist.Text);
+            string[] iare = getSelectedIarec();
             if (iare == null)
             {
-                Console.Beep(300, 100);
-                sitelist.Focus();
                 return;
             }
             Settings.Default.m_currentAccountName = iare[0];

@@ -20,7 +20,7 @@ namespace UpperDAV.Tests
         }
 
         // Uploads what the local folder holds, then downloads the remote folder's items into a new local folder.
-        static string UploadAndDownload(string name)
+        static string UploadAndDownload()
         {
             Form1.getLocalFiles(Settings.Default.m_currentDir);
             Assert.True(Form1.transferTheItems(Form1.m_iss, true, worker));
@@ -30,30 +30,30 @@ namespace UpperDAV.Tests
             return (Settings.Default.m_currentDir);
         }
 
+        // The file as made, as stored on the server, and as downloaded again.
+        static byte[][] UploadAndDownloadAFile(string crypto)
+        {
+            string name = Dav.OpenNewFolders(crypto);
+            byte[] data = Bytes(100000);
+            File.WriteAllBytes(Path.Combine(Settings.Default.m_currentDir, "a.bin"), data);
+            string down = UploadAndDownload();
+            return (new byte[][] { data, File.ReadAllBytes(Path.Combine(Dav.Folder, name, "a.bin")), File.ReadAllBytes(Path.Combine(down, "a.bin")) });
+        }
+
         [Fact]
         public void AnUploadedFileComesBackTheSame()
         {
-            string name = Dav.OpenNewFolders();
-            byte[] data = Bytes(100000);
-            File.WriteAllBytes(Path.Combine(Settings.Default.m_currentDir, "a.bin"), data);
-
-            string down = UploadAndDownload(name);
-
-            Assert.Equal(data, File.ReadAllBytes(Path.Combine(Dav.Folder, name, "a.bin")));
-            Assert.Equal(data, File.ReadAllBytes(Path.Combine(down, "a.bin")));
+            byte[][] file = UploadAndDownloadAFile("0");
+            Assert.Equal(file[0], file[1]);
+            Assert.Equal(file[0], file[2]);
         }
 
         [Fact]
         public void AnEncryptedSiteStoresOtherBytesAndGivesTheFileBack()
         {
-            string name = Dav.OpenNewFolders("1");
-            byte[] data = Bytes(5000);
-            File.WriteAllBytes(Path.Combine(Settings.Default.m_currentDir, "a.bin"), data);
-
-            string down = UploadAndDownload(name);
-
-            Assert.NotEqual(data, File.ReadAllBytes(Path.Combine(Dav.Folder, name, "a.bin")));
-            Assert.Equal(data, File.ReadAllBytes(Path.Combine(down, "a.bin")));
+            byte[][] file = UploadAndDownloadAFile("1");
+            Assert.NotEqual(file[0], file[1]);
+            Assert.Equal(file[0], file[2]);
         }
 
         [Fact]
@@ -66,7 +66,7 @@ namespace UpperDAV.Tests
             File.WriteAllText(Path.Combine(local, "s", "y.txt"), "y");
             Form1.m_bContainSubfolder = true;
 
-            string down = UploadAndDownload(name);
+            string down = UploadAndDownload();
 
             Assert.Equal("y", File.ReadAllText(Path.Combine(Dav.Folder, name, "f", "s", "y.txt")));
             Assert.Equal("x", File.ReadAllText(Path.Combine(down, "f", "x.txt")));
@@ -101,7 +101,7 @@ namespace UpperDAV.Tests
             {
                 Thread.Sleep(10);
             }
-            Thread.Sleep(300);
+            Thread.Sleep(100);
             Webdav.m_bCanceled = true;
             Webdav.m_webC.CancelAsync();
             Assert.True(transfer.Join(60000));
