@@ -57,6 +57,19 @@ namespace UpperDAV.Tests
         }
 
         [Fact]
+        public void FileHelpersRefuseAFileOverTheLimitAndAPathThatCannotBeWritten()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            string msg;
+            Assert.True(EddCom.WriteTheFileEx(path, Bytes(10), 4, out msg));
+            Assert.Equal(4, EddCom.ReadTheFileEx(path, 4, out msg).Length);
+            Assert.Null(EddCom.ReadTheFileEx(path, 3, out msg));
+            Assert.NotEqual("", msg);
+            Assert.False(EddCom.WriteTheFileEx(Path.Combine(path, "x"), Bytes(10), 4, out msg));
+            Assert.NotEqual("", msg);
+        }
+
+        [Fact]
         public void AFolderWithASubfolderGoesUpAndComesBackWhole()
         {
             string name = Dav.OpenNewFolders();
