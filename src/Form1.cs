@@ -331,7 +331,7 @@ namespace WindowsApplication1
                 i_sorttype = e.Column * 2;
             }
             showTheItems(localview, m_iss, m_rindex, new AintComparer(), false);
-            showTheItems(remoteview, m_remote_iss, m_remote_rindex, new AintComparer_Remote(), true);
+            showRemoteFiles();
         }
 
         private void localview_DoubleClick(object sender, EventArgs e)
