@@ -14,35 +14,17 @@ namespace UpperDAV.Tests
             Form1 form = new Form1();
             bool trialClosed = false;
             bool shownAfterTrial = false;
-            Timer timer = new Timer();
-            timer.Interval = 100;
-            timer.Tick += delegate
-            {
-                foreach (Form open in Application.OpenForms)
-                {
-                    if ((open is OnTrial) && open.Visible)
-                    {
-                        ((Button)open.Controls.Find("ok", true)[0]).PerformClick();
-                        trialClosed = true;
-                        return;
-                    }
-                }
-                if (form.Visible)
-                {
-                    timer.Stop();
-                    form.Close();
-                }
-            };
             form.Shown += delegate { shownAfterTrial = trialClosed; };
-            timer.Start();
+            CloseTheTrialThen(delegate { trialClosed = true; }, delegate (Form shown) { });
 
             Application.Run(form);
 
             Assert.True(shownAfterTrial);
         }
 
-        // Clicks OnTrial's 閉じる, then hands the main window to whenShown and closes it (FormClosed runs).
-        static void CloseTheTrialThen(Action<Form> whenShown)
+        // Clicks OnTrial's 閉じる and calls trialClosed, then hands the main window to whenShown and closes it
+        // (FormClosed runs).
+        static void CloseTheTrialThen(Action trialClosed, Action<Form> whenShown)
         {
             Timer timer = new Timer();
             timer.Interval = 100;
@@ -53,6 +35,7 @@ namespace UpperDAV.Tests
                     if ((open is OnTrial) && open.Visible)
                     {
                         ((Button)open.Controls.Find("ok", true)[0]).PerformClick();
+                        trialClosed();
                         return;
                     }
                 }
@@ -72,7 +55,7 @@ namespace UpperDAV.Tests
         // Keeps what the main window shows at its start, then goes up a folder and opens the test site.
         static void ReadTheStartThenGoUp()
         {
-            CloseTheTrialThen(delegate (Form form)
+            CloseTheTrialThen(delegate { }, delegate (Form form)
             {
                 AppDomain.CurrentDomain.SetData("dir", TextOf(form, "localpath"));
                 AppDomain.CurrentDomain.SetData("site", TextOf(form, "sitelist"));
