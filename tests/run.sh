@@ -11,7 +11,7 @@ export DISPLAY=:97 MONO_IOMAP=all
 Xvfb :97 -screen 0 1280x1024x24 >/dev/null 2>&1 &
 xvfb=$!
 bash tests/server/dav.sh start || { kill $xvfb; exit 1; }
-timeout 1200 dotnet test tests/UpperDAV.Tests
+timeout 1200 dotnet test tests/UpperDAV.Tests --blame-hang-timeout 180s --blame-hang-dump-type none
 ret=$?
 bash tests/server/dav.sh stop
 kill $xvfb

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
+using UpperDAV.Properties;
 using WindowsApplication1;
 using Xunit;
 
@@ -52,16 +53,24 @@ namespace UpperDAV.Tests
             return (form.Controls.Find(name, true)[0].Text);
         }
 
-        // Keeps what the main window shows at its start, then goes up a folder and opens the test site.
-        static void ReadTheStartThenGoUp()
+        // Goes up from a folder of the test's own (a/b under XDG_DATA_HOME) and opens the test site.
+        static void GoUpFromTheTestFolder()
+        {
+            CloseTheTrialThen(delegate { }, delegate (Form form)
+            {
+                Settings.Default.m_currentDir = Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("XDG_DATA_HOME"), "a", "b")).FullName;
+                ((Button)form.Controls.Find("localup", true)[0]).PerformClick();
+                Dav.UseSite(Dav.Url);
+            });
+        }
+
+        // Keeps what the main window shows at its start.
+        static void ReadTheStart()
         {
             CloseTheTrialThen(delegate { }, delegate (Form form)
             {
                 AppDomain.CurrentDomain.SetData("dir", TextOf(form, "localpath"));
                 AppDomain.CurrentDomain.SetData("site", TextOf(form, "sitelist"));
-                ((Button)form.Controls.Find("localup", true)[0]).PerformClick();
-                Dav.UseSite(Dav.Url);
-                AppDomain.CurrentDomain.SetData("up", TextOf(form, "localpath"));
             });
         }
 
@@ -81,13 +90,13 @@ namespace UpperDAV.Tests
         public void TheLocalFolderAndTheSiteAtCloseComeBackAtTheNextStart()
         {
             string saved = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "u" + Guid.NewGuid().ToString("N")));
-            AppDomain closing = RunTheProgram(ReadTheStartThenGoUp);
-            AppDomain next = RunTheProgram(ReadTheStartThenGoUp);
+            string data = Path.Combine(Path.GetTempPath(), "u" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", data);
+            RunTheProgram(GoUpFromTheTestFolder);
+            AppDomain next = RunTheProgram(ReadTheStart);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", saved);
 
-            Assert.NotEqual(closing.GetData("dir"), closing.GetData("up"));
-            Assert.Equal(closing.GetData("up"), next.GetData("dir"));
+            Assert.Equal(Path.Combine(data, "a"), next.GetData("dir"));
             Assert.Equal("test", next.GetData("site"));
         }
     }
