@@ -7,7 +7,7 @@ namespace UpperDAV.Tests
 {
     public class SiteTests
     {
-        static T Find<T>(Form form, string name) where T : Control
+        internal static T Find<T>(Form form, string name) where T : Control
         {
             return ((T)form.Controls.Find(name, true)[0]);
         }

@@ -35,7 +35,7 @@ namespace UpperDAV.Tests
                 {
                     if ((open is OnTrial) && open.Visible)
                     {
-                        ((Button)open.Controls.Find("ok", true)[0]).PerformClick();
+                        SiteTests.Find<Button>(open, "ok").PerformClick();
                         trialClosed();
                         return;
                     }
@@ -48,18 +48,13 @@ namespace UpperDAV.Tests
             timer.Start();
         }
 
-        static string TextOf(Form form, string name)
-        {
-            return (form.Controls.Find(name, true)[0].Text);
-        }
-
         // Goes up from a folder of the test's own (a/b under XDG_DATA_HOME) and opens the test site.
         static void GoUpFromTheTestFolder()
         {
             CloseTheTrialThen(delegate { }, delegate (Form form)
             {
                 Settings.Default.m_currentDir = Directory.CreateDirectory(Path.Combine(Environment.GetEnvironmentVariable("XDG_DATA_HOME"), "a", "b")).FullName;
-                ((Button)form.Controls.Find("localup", true)[0]).PerformClick();
+                SiteTests.Find<Button>(form, "localup").PerformClick();
                 Dav.UseSite(Dav.Url);
             });
         }
@@ -69,8 +64,8 @@ namespace UpperDAV.Tests
         {
             CloseTheTrialThen(delegate { }, delegate (Form form)
             {
-                AppDomain.CurrentDomain.SetData("dir", TextOf(form, "localpath"));
-                AppDomain.CurrentDomain.SetData("site", TextOf(form, "sitelist"));
+                AppDomain.CurrentDomain.SetData("dir", SiteTests.Find<Label>(form, "localpath").Text);
+                AppDomain.CurrentDomain.SetData("site", SiteTests.Find<ComboBox>(form, "sitelist").Text);
             });
         }
 
