@@ -118,6 +118,7 @@ namespace UpperDAV.Tests
             Webdav.m_bCanceled = true;
             Webdav.m_webC.CancelAsync();
             Assert.True(transfer.Join(60000));
+            File.Delete(Path.Combine(Settings.Default.m_currentDir, "big.bin"));
             Assert.False(ret);
             Assert.False(File.Exists(Path.Combine(Dav.Folder, name, "big.bin")));
         }
