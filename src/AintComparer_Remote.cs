@@ -32,8 +32,8 @@ namespace WindowsApplication1
             else if (Form1.i_sorttype == 1) ret = -String.Compare(Form1.m_remote_iss[objx].fname, Form1.m_remote_iss[objy].fname);
             else if (Form1.i_sorttype == 2) ret = DateTime.Compare(Form1.m_remote_iss[objx].lastwtime, Form1.m_remote_iss[objy].lastwtime);
             else if (Form1.i_sorttype == 3) ret = -DateTime.Compare(Form1.m_remote_iss[objx].lastwtime, Form1.m_remote_iss[objy].lastwtime);
-            else if (Form1.i_sorttype == 4) ret = (int)(Form1.m_remote_iss[objx].len - Form1.m_remote_iss[objy].len);
-            else if (Form1.i_sorttype == 5) ret = -(int)(Form1.m_remote_iss[objx].len - Form1.m_remote_iss[objy].len);
+            else if (Form1.i_sorttype == 4) ret = Form1.m_remote_iss[objx].len.CompareTo(Form1.m_remote_iss[objy].len);
+            else if (Form1.i_sorttype == 5) ret = -Form1.m_remote_iss[objx].len.CompareTo(Form1.m_remote_iss[objy].len);
             else if (Form1.i_sorttype == 6) ret = String.Compare(Form1.m_remote_iss[objx].ext, Form1.m_remote_iss[objy].ext);
             else if (Form1.i_sorttype == 7) ret = -String.Compare(Form1.m_remote_iss[objx].ext, Form1.m_remote_iss[objy].ext);
 

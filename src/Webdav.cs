@@ -184,6 +184,7 @@ namespace WindowsApplication1
                 {
                     bproterr = true;
                     scode = ((HttpWebResponse)e.Response).StatusCode;
+                    e.Response.Close();
                 }
                 emsg = e.ToString();
                 return (null);
@@ -286,7 +287,7 @@ namespace WindowsApplication1
                                     }
                                     tnode = tlist.Item(0);
                                     foo = tnode.InnerXml;
-                                    outitems[foundindex].len = int.Parse(foo);
+                                    outitems[foundindex].len = long.Parse(foo);
                                 }
                                 tlist = xdoc.GetElementsByTagName("getcontenttype", "DAV:");
                                 if (bDir)
@@ -403,7 +404,7 @@ namespace WindowsApplication1
                                     }
                                     tnode = tlist.Item(0);
                                     foo = tnode.InnerXml;
-                                    outitems[foundindex].len = int.Parse(foo);
+                                    outitems[foundindex].len = long.Parse(foo);
                                 }
                                 tlist = xdoc.GetElementsByTagName("getcontenttype", "DAV:");
                                 if (bDir)
@@ -1292,6 +1293,11 @@ namespace WindowsApplication1
             {
                 dname = dname.Substring(1);
             }
+            if (Array.IndexOf(dname.Split(new char[] { '/', '\\' }), "..") >= 0)
+            {
+                MessageBox.Show(string.Format("{0} はダウンロード先のフォルダの外を指しているため、ダウンロードできません。", dname));
+                return (false);
+            }
             bool breqerror = false;
             byte[] rstbuf = w_get(url, out breqerror);
             if (rstbuf == null)
@@ -1402,6 +1408,11 @@ namespace WindowsApplication1
                     spath = spath.Substring(1);
                 }
                 spath = spath.Replace('\\', '/');
+                if (Array.IndexOf(spath.Split(new char[] { '/', '\\' }), "..") >= 0)
+                {
+                    MessageBox.Show(string.Format("{0} はダウンロード先のフォルダの外を指しているため、ダウンロードできません。", spath));
+                    return (false);
+                }
                 string toutf8mode = global::UpperDAV.Properties.Settings.Default.m_currentDir;
                 if (!toutf8mode.EndsWith("\\"))
                 {

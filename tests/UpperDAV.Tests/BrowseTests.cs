@@ -39,6 +39,13 @@ namespace UpperDAV.Tests
             Assert.Equal(Dav.Url + name + "/", Settings.Default.m_currentUrl);
             Assert.Equal(new int[] { 0, 1 }, Form1.m_remote_rindex);
             Assert.Equal(2, Form1.m_remote_imageListSmall.Images.Count);
+
+            // a file over 2 GB is listed with its size
+            using (FileStream big = File.Create(Path.Combine(Dav.Folder, name, "big.bin")))
+            {
+                big.SetLength(3L << 30);
+            }
+            Assert.Equal(3L << 30, Array.Find(Webdav.GetRemoteFiles(Dav.Url + name + "/"), x => x.fname == "big.bin").len);
         }
 
         [Fact]
@@ -73,6 +80,16 @@ namespace UpperDAV.Tests
                 Assert.Equal(new int[] { firstfile[sorttype], 2 - firstfile[sorttype] }, new int[] { rindex[2], rindex[3] });
                 Assert.Equal(rindex, remote_rindex);
             }
+
+            // sizes more than 2 GB apart, ascending
+            iss[2].len = 3L << 30;
+            Form1.i_sorttype = 4;
+            int[] bysize = { 2, 0 };
+            int[] remote_bysize = { 2, 0 };
+            Array.Sort(bysize, new AintComparer());
+            Array.Sort(remote_bysize, new AintComparer_Remote());
+            Assert.Equal(new int[] { 0, 2 }, bysize);
+            Assert.Equal(new int[] { 0, 2 }, remote_bysize);
         }
 
         [Fact]
