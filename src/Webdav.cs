@@ -1293,9 +1293,8 @@ namespace WindowsApplication1
             {
                 dname = dname.Substring(1);
             }
-            if (Array.IndexOf(dname.Split(new char[] { '/', '\\' }), "..") >= 0)
+            if (IsOutsideTheFolder(dname))
             {
-                MessageBox.Show(string.Format("{0} はダウンロード先のフォルダの外を指しているため、ダウンロードできません。", dname));
                 return (false);
             }
             bool breqerror = false;
@@ -1320,6 +1319,17 @@ namespace WindowsApplication1
                 MessageBox.Show(retmsg);
                 return (false);
             }
+            return (true);
+        }
+
+        //ダウンロード先のフォルダの外 (".." を含む相対パス) なら知らせて true
+        private static bool IsOutsideTheFolder(string relpath)
+        {
+            if (Array.IndexOf(relpath.Split(new char[] { '/', '\\' }), "..") < 0)
+            {
+                return (false);
+            }
+            MessageBox.Show(string.Format("{0} はダウンロード先のフォルダの外を指しているため、ダウンロードできません。", relpath));
             return (true);
         }
 
@@ -1408,9 +1418,8 @@ namespace WindowsApplication1
                     spath = spath.Substring(1);
                 }
                 spath = spath.Replace('\\', '/');
-                if (Array.IndexOf(spath.Split(new char[] { '/', '\\' }), "..") >= 0)
+                if (IsOutsideTheFolder(spath))
                 {
-                    MessageBox.Show(string.Format("{0} はダウンロード先のフォルダの外を指しているため、ダウンロードできません。", spath));
                     return (false);
                 }
                 string toutf8mode = global::UpperDAV.Properties.Settings.Default.m_currentDir;
