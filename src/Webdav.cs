@@ -1270,14 +1270,14 @@ namespace WindowsApplication1
                 }
                 return (false);
             }
-            string toutf8mode = global::UpperDAV.Properties.Settings.Default.m_currentDir;
-            if (!toutf8mode.EndsWith("\\"))
+            string localpath = global::UpperDAV.Properties.Settings.Default.m_currentDir;
+            if (!localpath.EndsWith("\\"))
             {
-                toutf8mode += "\\";
+                localpath += "\\";
             }
-            toutf8mode += fname;
+            localpath += fname;
             string retmsg = "";
-            if (!EddCom.WriteTheFileEx(toutf8mode, rstbuf, rstbuf.Length, out retmsg))
+            if (!EddCom.WriteTheFileEx(localpath, rstbuf, rstbuf.Length, out retmsg))
             {
                 MessageBox.Show(retmsg);
                 return (false);
@@ -1307,14 +1307,14 @@ namespace WindowsApplication1
                 }
                 return (false);
             }
-            string toutf8mode = global::UpperDAV.Properties.Settings.Default.m_currentDir;
-            if (!toutf8mode.EndsWith("\\"))
+            string localpath = global::UpperDAV.Properties.Settings.Default.m_currentDir;
+            if (!localpath.EndsWith("\\"))
             {
-                toutf8mode += "\\";
+                localpath += "\\";
             }
-            toutf8mode += dname;
+            localpath += dname;
             string retmsg = "";
-            if (!EddCom.WriteTheFileEx(toutf8mode, rstbuf, rstbuf.Length, out retmsg))
+            if (!EddCom.WriteTheFileEx(localpath, rstbuf, rstbuf.Length, out retmsg))
             {
                 MessageBox.Show(retmsg);
                 return (false);
@@ -1422,17 +1422,17 @@ namespace WindowsApplication1
                 {
                     return (false);
                 }
-                string toutf8mode = global::UpperDAV.Properties.Settings.Default.m_currentDir;
-                if (!toutf8mode.EndsWith("\\"))
+                string localpath = global::UpperDAV.Properties.Settings.Default.m_currentDir;
+                if (!localpath.EndsWith("\\"))
                 {
-                    toutf8mode += "\\";
+                    localpath += "\\";
                 }
-                toutf8mode += spath;
-                if (!Directory.Exists(toutf8mode))
+                localpath += spath;
+                if (!Directory.Exists(localpath))
                 {
                     try
                     {
-                        Directory.CreateDirectory(toutf8mode);
+                        Directory.CreateDirectory(localpath);
                     }
                     catch
                     {
