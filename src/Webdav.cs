@@ -536,17 +536,17 @@ namespace WindowsApplication1
                 return (null);
             }
 
-            int num1 = 0;
+            int filenum = 0;
             for (int i = 0; i < outitems.Length; i++)
             {
                 if ((outitems[i].atr & FileAttributes.Directory) == FileAttributes.Directory)
                 {
                     continue;
                 }
-                num1++;
+                filenum++;
             }
-            string[] rst = new string[num1];
-            if (num1 == 0)
+            string[] rst = new string[filenum];
+            if (filenum == 0)
             {
                 return (rst);   //0件
             }
@@ -571,17 +571,17 @@ namespace WindowsApplication1
                 return (null);
             }
 
-            int num1 = 0;
+            int dirnum = 0;
             for (int i = 0; i < outitems.Length; i++)
             {
                 if ((outitems[i].atr & FileAttributes.Directory) != FileAttributes.Directory)
                 {
                     continue;
                 }
-                num1++;
+                dirnum++;
             }
-            string[] rst = new string[num1];
-            if (num1 == 0)
+            string[] rst = new string[dirnum];
+            if (dirnum == 0)
             {
                 return (rst);   //0件
             }
@@ -626,8 +626,8 @@ namespace WindowsApplication1
             int index = 0;
             for (index = 0; index < UpperDAV.Properties.Settings.Default.m_accountLists.Count; index++)
             {
-                string str2 = UpperDAV.Properties.Settings.Default.m_accountLists[index];
-                iare = str2.Split(new char[] { '\t' });
+                string rec = UpperDAV.Properties.Settings.Default.m_accountLists[index];
+                iare = rec.Split(new char[] { '\t' });
                 if (aname == iare[0])
                 {
                     //account名一致
@@ -775,12 +775,12 @@ namespace WindowsApplication1
             m_userid = iare[2];
             m_passwd = iare[3];
             m_authtype = iare[4];
-            string ret = iare[5];
+            string bcrypto = iare[5];
             string cryptopasswd = iare[6];
 
             try
             {
-                if (ret == "1")
+                if (bcrypto == "1")
                 {
                     buf = EncryptData(buf, cryptopasswd);
                 }
@@ -970,12 +970,12 @@ namespace WindowsApplication1
                     spath = spath.Substring(1);
                 }
 
-                EXISTTHEURLRET atr = W_ExistTheFolder(spath);
-                if (atr == EXISTTHEURLRET.Error)
+                EXISTTHEURLRET existret = W_ExistTheFolder(spath);
+                if (existret == EXISTTHEURLRET.Error)
                 {
                     return (false);
                 }
-                if (atr == EXISTTHEURLRET.No)
+                if (existret == EXISTTHEURLRET.No)
                 {
                     if (!w_makedir(spath))
                     {
@@ -1466,7 +1466,7 @@ namespace WindowsApplication1
             m_userid = iare[2];
             m_passwd = iare[3];
             m_authtype = iare[4];
-            string ret = iare[5];
+            string bcrypto = iare[5];
             string cryptopasswd = iare[6];
 
             try
@@ -1510,7 +1510,7 @@ namespace WindowsApplication1
             }
             try
             {
-                if (ret == "1")
+                if (bcrypto == "1")
                 {
                     m_downLoadBuf = DecryptData(m_downLoadBuf, cryptopasswd);
                 }
