@@ -107,8 +107,6 @@ namespace WindowsApplication1
                 strmRqst.Close();
 
                 HttpWebResponse objWResponse = (HttpWebResponse)rqst.GetResponse();
-                objWResponse.StatusCode.ToString();
-                rqst.Headers.ToString();
 
                 using (Stream strmWResponse = objWResponse.GetResponseStream())
                 using (StreamReader stmReader = new StreamReader(strmWResponse))
@@ -169,8 +167,6 @@ namespace WindowsApplication1
                 strmRqst.Close();
 
                 HttpWebResponse objWResponse = (HttpWebResponse)rqst.GetResponse();
-                objWResponse.StatusCode.ToString();
-                rqst.Headers.ToString();
 
                 using (Stream strmWResponse = objWResponse.GetResponseStream())
                 using (StreamReader stmReader = new StreamReader(strmWResponse))
@@ -289,7 +285,6 @@ namespace WindowsApplication1
                                     foo = tnode.InnerXml;
                                     outitems[foundindex].len = long.Parse(foo);
                                 }
-                                tlist = xdoc.GetElementsByTagName("getcontenttype", "DAV:");
                                 if (bDir)
                                 {
                                     foo = "フォルダ";
@@ -406,7 +401,6 @@ namespace WindowsApplication1
                                     foo = tnode.InnerXml;
                                     outitems[foundindex].len = long.Parse(foo);
                                 }
-                                tlist = xdoc.GetElementsByTagName("getcontenttype", "DAV:");
                                 if (bDir)
                                 {
                                     foo = "フォルダ";
@@ -799,7 +793,6 @@ namespace WindowsApplication1
                     m_webC.Proxy = MakeProxy();
                 }
 
-                AutoResetEvent aHandle = new AutoResetEvent(false);
                 // アップロード完了イベントハンドラを登録する
                 m_webC.UploadDataCompleted += new UploadDataCompletedEventHandler(wc_UploadDataCompleted);
 
@@ -853,7 +846,6 @@ namespace WindowsApplication1
             }
             if ((e.Cancelled == false) && (e.Error != null))
             {
-                string foo = e.Error.ToString();
                 m_bReqError = true;
             }
             aHandle.Set();  // 待機状態を開放    
@@ -1477,7 +1469,6 @@ namespace WindowsApplication1
                     m_webC.Proxy = MakeProxy();
                 }
 
-                AutoResetEvent aHandle = new AutoResetEvent(false);
                 // ダウンロード完了イベントハンドラを登録する
                 m_webC.DownloadDataCompleted += new System.Net.DownloadDataCompletedEventHandler(m_webC_DownloadDataCompleted);
 
@@ -1691,8 +1682,6 @@ namespace WindowsApplication1
                 strmRqst.Close();
 
                 HttpWebResponse objWResponse = (HttpWebResponse)rqst.GetResponse();
-                objWResponse.StatusCode.ToString();
-                rqst.Headers.ToString();
 
                 using (Stream strmWResponse = objWResponse.GetResponseStream())
                 using (StreamReader stmReader = new StreamReader(strmWResponse))
